@@ -1,0 +1,6 @@
+public enum Direction {
+	Left,
+	Right,
+	Down,
+	Up
+}
