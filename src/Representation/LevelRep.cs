@@ -27,6 +27,8 @@ namespace Representation
 
         public string NormalPathSortingLayer;
 
+        public GridRep GridRep;
+
         [Space]
         public LevelConfig Config;
 
@@ -62,6 +64,11 @@ namespace Representation
 
             // Calculate grid
             grid = new Grid(Vector2.one,Config.Map.Size);
+            GridRep.Grid = grid;
+            GridRep.Level = model;
+            GridRep.OnCellDown += PathStart;
+            GridRep.OnCellOver += PathMove;
+            GridRep.OnCellUp += PathEnd;
 
             // Setup level
             tasks = new List<TaskRep>();
