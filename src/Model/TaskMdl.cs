@@ -50,21 +50,16 @@ namespace Model {
 		/// </summary>
 		internal bool Update (float dt) {
 			time += dt;
-			if (path == null) {
-				if (time < level.Config.TaskExpireTime) {
-					return false;
-				}
-				Expired = true;
-				level.GetCell(Start).Start = null;
-				ActionInvoker.Invoke(OnExpire);
-				return true;
-			}
-			if (time < level.Config.TaskCompleteTime) {
+			if (time < (path == null ? level.Config.TaskExpireTime : level.Config.TaskCompleteTime)) {
 				return false;
 			}
-			Pave(false);
+			if (path == null) {
+				Expired = true;
+			} else {
+				Pave(false);
+			}
 			level.GetCell(Start).Start = null;
-			ActionInvoker.Invoke(OnComplete);
+			ActionInvoker.Invoke(path == null ? OnExpire : OnComplete);
 			return true;
 		}
 	}

@@ -218,7 +218,7 @@ namespace UnityEngine {
 		internal static void Wake () {
 			for (int i = 0; i < behaviours.Count; i++) {
 				var behaviour = behaviours[i];
-				if (!behaviour.awoken && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy) {
+				if (!behaviour.awoken && behaviour.gameObject.activeInHierarchy) {
 					behaviour.awoken = true;
 					behaviour.Call("Awake");
 				}
@@ -233,13 +233,13 @@ namespace UnityEngine {
 			Wake();
 			for (int i = 0; i < behaviours.Count; i++) {
 				var behaviour = behaviours[i];
-				if (!behaviour.started && behaviour.awoken && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy) {
+				if (!behaviour.started && behaviour.awoken && behaviour.gameObject.activeInHierarchy) {
 					behaviour.started = true;
 					behaviour.Call("Start");
 				}
 			}
 			foreach (var behaviour in behaviours.ToArray()) {
-				if (behaviour.started && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy) {
+				if (behaviour.started && behaviour.gameObject.activeInHierarchy) {
 					behaviour.Call("Update");
 				}
 			}
