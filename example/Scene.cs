@@ -62,8 +62,22 @@ public class Scene {
 		path.AddComponent<LineRenderer>();
 		path.AddComponent<PathRep>().RadiusNormalized = 0.2f;
 
+		// Unity sets no order among the Starts of one execution order, so the board's parts are added
+		// each before the one whose Start feeds it.
 		var level = Child(root, "Level");
+		var grid = Child(level, "Grid");
+		var back = Child(grid, "Back");
+		back.AddComponent<MeshFilter>();
+		back.AddComponent<MeshRenderer>();
+		var gridBack = back.AddComponent<GridBack>();
+		gridBack.InnerRect = new Rect(0.25f, 0.25f, 0.5f, 0.5f);
+		Grid = grid.AddComponent<GridRep>();
+		Grid.GridBack = gridBack;
+		Grid.CellPrefab = cell;
+		Grid.CellContainer = Child(grid, "Cells").transform;
+
 		Level = level.AddComponent<LevelRep>();
+		Level.GridRep = Grid;
 		Level.StartPrefab = start;
 		Level.EndPrefab = end;
 		Level.PathPrefab = path;
@@ -72,16 +86,6 @@ public class Scene {
 		Level.Size = new Vector2(7f, 5f);
 		Level.NormalPathSortingLayer = "Paths";
 		Level.Config = CreateConfig();
-
-		var grid = Child(level, "Grid");
-		Level.GridRep = Grid = grid.AddComponent<GridRep>();
-		Grid.CellPrefab = cell;
-		Grid.CellContainer = Child(grid, "Cells").transform;
-		var back = Child(grid, "Back");
-		back.AddComponent<MeshFilter>();
-		back.AddComponent<MeshRenderer>();
-		Grid.GridBack = back.AddComponent<GridBack>();
-		Grid.GridBack.InnerRect = new Rect(0.25f, 0.25f, 0.5f, 0.5f);
 
 		var audio = Child(root, "Audio");
 		var player = audio.AddComponent<AudioPlayer>();

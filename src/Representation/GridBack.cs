@@ -4,6 +4,8 @@ using UnityEngine;
 namespace Representation {
 	[RequireComponent(typeof(MeshRenderer))]
 	[RequireComponent(typeof(MeshFilter))]
+	// Starts after GridRep, which sets Grid and Map in its Start.
+	[DefaultExecutionOrder(1)]
 	public class GridBack : MonoBehaviour {
 		public Grid Grid;
 		public Sheet<CellType> Map;

@@ -12,6 +12,8 @@ namespace Representation
     /// Owns the level model, creates a TaskRep for each spawned task and handles the drag input
     /// through PathStart, PathMove and PathEnd.
     /// </summary>
+    // Starts before GridRep, which reads the Grid and Level set here.
+    [DefaultExecutionOrder(-1)]
     public class LevelRep : MonoBehaviour
     {
         // Sub Objects

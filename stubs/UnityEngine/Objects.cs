@@ -106,7 +106,8 @@ namespace UnityEngine {
 			component.gameObject = this;
 			components.Add(component);
 			if (component is MonoBehaviour behaviour) {
-				Loop.behaviours.Add(behaviour);
+				int order = Loop.Order(behaviour);
+				Loop.behaviours.Insert(Loop.behaviours.FindLastIndex(b => Loop.Order(b) <= order) + 1, behaviour);
 			}
 		}
 
@@ -208,12 +209,17 @@ namespace UnityEngine {
 
 	/// <summary>
 	/// The frame loop, as Unity runs it: Awake when a behaviour first is active in the hierarchy, Start
-	/// once before its first Update in creation order, Update while active; destroyed objects leave at
-	/// the end of the frame.
+	/// once before its first Update, Update while active, each by DefaultExecutionOrder and then in
+	/// creation order; destroyed objects leave at the end of the frame.
 	/// </summary>
 	public static class Loop {
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<GameObject> doomed = new List<GameObject>();
+
+		internal static int Order (MonoBehaviour behaviour) {
+			var attribute = behaviour.GetType().GetCustomAttribute<DefaultExecutionOrder>();
+			return attribute == null ? 0 : attribute.order;
+		}
 
 		internal static void Wake () {
 			for (int i = 0; i < behaviours.Count; i++) {

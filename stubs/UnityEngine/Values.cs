@@ -115,6 +115,15 @@ namespace UnityEngine {
 	public class SpaceAttribute : Attribute {
 	}
 
+	[AttributeUsage(AttributeTargets.Class)]
+	public class DefaultExecutionOrder : Attribute {
+		public int order;
+
+		public DefaultExecutionOrder (int order) {
+			this.order = order;
+		}
+	}
+
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute {
 		public RequireComponent (Type requiredComponent) {
