@@ -25,10 +25,8 @@ namespace Representation {
 				gameObject.transform.localPosition = Grid.GetCellCenter(c);
 				var cell = gameObject.GetComponent<CellRep>();
 				cell.Model = Level.GetCell(c);
-				// A per-iteration copy, so each handler reports its own cell.
-				var c_ = new IntVec2(c.X, c.Y);
-				cell.DownEvent += () => ActionInvoker.Invoke(OnCellDown, c_);
-				cell.OverEvent += () => ActionInvoker.Invoke(OnCellOver, c_);
+				cell.DownEvent += () => ActionInvoker.Invoke(OnCellDown, c);
+				cell.OverEvent += () => ActionInvoker.Invoke(OnCellOver, c);
 				cells[c] = cell;
 			}
 			// GridBack builds its mesh from these fields in its Start, so they must be set before
