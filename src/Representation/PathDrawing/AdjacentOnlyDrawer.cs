@@ -24,9 +24,9 @@ namespace Representation.PathDrawing
                 return shortCircuitPath;
 
             // Pos needs to be adjacent from the end.
-            IntVec2 prev = pos - path.End;
+            IntVec2 offset = pos - path.End;
 
-            Nullable<Direction> newStep = DMath.FromIntVec2(prev);
+            Nullable<Direction> newStep = DMath.FromIntVec2(offset);
             if (!newStep.HasValue)
                 return path;
 
